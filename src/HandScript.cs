@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class HandScript : MonoBehaviour
+{
+    public GameObject hand;
+}
