@@ -25,6 +25,7 @@ public class GameTests : Play
     static void AssertTurnedToward(Transform turning, Vector3 target)
     {
         Vector3 wanted = Quaternion.LookRotation(target - turning.position).eulerAngles;
+        // LerpAngle all the way adds the shortest turn, so this is what is left to turn.
         Assert.InRange(Mathf.LerpAngle(turning.eulerAngles.y, wanted.y, 1) - turning.eulerAngles.y, -1f, 1f);
     }
 

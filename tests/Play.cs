@@ -24,6 +24,7 @@ public abstract class Play
         HZIncentivizedAd.adReady = false;
         Advertisement.adReady = false;
         Admob.Instance().adReady = false;
+        Admob.Instance().removedBanners.Clear();
     }
 
     protected static void Start(params string[] actions)

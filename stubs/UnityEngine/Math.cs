@@ -190,10 +190,5 @@ namespace UnityEngine
             Quaternion turned = q * new Quaternion(v.x, v.y, v.z, 0) * Inverse(q);
             return new Vector3(turned.x, turned.y, turned.z);
         }
-
-        public override string ToString()
-        {
-            return eulerAngles.ToString();
-        }
     }
 }
