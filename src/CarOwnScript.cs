@@ -184,7 +184,7 @@ public class CarOwnScript : MonoBehaviour
 
                     // switch1 counts handled cars; 1 sends the helicopter camera to point 2, 2
                     // sends it to point 3.
-                    if (!CarScript.instance.moveHeliCamToPoint2 && !CarScript.instance.moveHeliCamToPoint2 && CarScript.instance.switch1 == 1)
+                    if (!CarScript.instance.moveHeliCamToPoint2 && !CarScript.instance.moveHeliCamToPoint3 && CarScript.instance.switch1 == 1)
                     {
                         CarScript.instance.moveHeliCamToPoint2 = true;
                         CarScript.instance.moveHeliCamToPoint3 = false;
@@ -289,9 +289,8 @@ public class CarOwnScript : MonoBehaviour
                 }
                 else
                 {
-                    // Advanced here, and again in WaitAndGetToNextCar, so a lost car moves the
-                    // parking switch as a parked one does.
-                    CarScript.instance.switch1++;
+                    // WaitAndGetToNextCar advances the parking switch, so a lost car moves it as a
+                    // parked one does.
                     StartCoroutine(DisableCarOnDeathTruckLevel());
 
                     HeliJumpCam();

@@ -196,6 +196,7 @@ public class GameTests : Play
         Do("wait 2");
         Assert.True(Find("Car Inside Truck 2").activeSelf);
         Assert.False(Find("Heli Car Model 2").activeSelf);
+        Assert.Equal(4.477f, Find("Heli Car Parking").transform.localPosition.z, 3);
         Assert.True(CarScript.instance.moveHeliCamToPoint2);
         Do("enter Car Inside Truck 2 / Killer", "wait 3", "enter Car Inside Truck 1 / Killer");
         Assert.True(Find("Fail Panel").activeSelf);
