@@ -28,14 +28,14 @@ public class CameraManager : MonoBehaviour
         steerCam = GameObject.FindGameObjectWithTag("Steering Cam");
 
         // Delayed so GameManager and the tagged cameras exist before the first switch runs.
-        Invoke("Camo", .1f);
+        Invoke("SetUpTruckLevelCamera", .1f);
     }
 
     /// <summary>
     /// Calls ChangeCamera at index 0 to reach case 1, then jumps to 4 so the next call lands in
     /// case 5 and restores the follow camera.
     /// </summary>
-    void Camo()//Fix For First Level
+    void SetUpTruckLevelCamera()//Fix For First Level
     {
         if (GameManager.instance.truckParkingLevel)
         {

@@ -357,10 +357,10 @@ public class CarOwnScript : MonoBehaviour
         CarScript.instance.rccCam.GetComponent<RCC_Camera>().enabled = true;
         // Reset again after OnEnable so a camera step taken during the delay does not leave a
         // stale index.
-        Invoke("Camoooo", .2f);
+        Invoke("ResetCamIndex", .2f);
     }
 
-    void Camoooo()
+    void ResetCamIndex()
     {
         CameraManager.instance.camIndex = 0;
     }
