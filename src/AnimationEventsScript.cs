@@ -11,12 +11,10 @@ public class AnimationEventsScript : MonoBehaviour
     {
         SoundManager.instance.heliStartSound.Play();
 
-        PropellersScript[] props = FindObjectsOfType<PropellersScript>();
-
-        foreach (PropellersScript go in props)
+        foreach (PropellersScript propeller in FindObjectsOfType<PropellersScript>())
         {
-            go.canSpeedUp = true;
-            go.canTakeOff = true;
+            propeller.canSpeedUp = true;
+            propeller.canTakeOff = true;
         }
     }
 
